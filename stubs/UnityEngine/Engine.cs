@@ -116,13 +116,13 @@ namespace UnityEngine
             }
         }
 
-        static void SendAll(List<MonoBehaviour> behaviours, string message)
+        internal static void SendAll(List<MonoBehaviour> behaviours, string message, params object[] args)
         {
             foreach (MonoBehaviour b in behaviours)
             {
                 if (b.gameObject.activeInHierarchy)
                 {
-                    Send(b, message);
+                    Send(b, message, args);
                 }
             }
         }

@@ -131,7 +131,7 @@ namespace UnityEngine
     {
         public GameObject gameObject;
 
-        internal override bool dead => destroyed || gameObject.destroyed;
+        internal override bool dead => gameObject.destroyed;
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
 
@@ -153,7 +153,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.calls.Add(new Engine.Call { target = this, method = methodName, due = Engine.time + time });
+            InvokeRepeating(methodName, time, 0);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -106,13 +106,7 @@ namespace UnityEngine
 
         static void Tell(TriggerShape shape, string message, TriggerShape other)
         {
-            foreach (MonoBehaviour behaviour in shape.gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                if (shape.gameObject.activeInHierarchy)
-                {
-                    Engine.Send(behaviour, message, other);
-                }
-            }
+            Engine.SendAll(shape.gameObject.components.OfType<MonoBehaviour>().ToList(), message, other);
         }
 
         // Hits the nearest active 3D collider whose layer is in the mask.
