@@ -41,18 +41,18 @@ public class RoomSpawner : MonoBehaviour
     {
         if (!spawned)
         {
-            float _x_el = gameObject.transform.position.x;
-            float _z_el = gameObject.transform.position.z;
+            float xcoord = gameObject.transform.position.x;
+            float zcoord = gameObject.transform.position.z;
 
             // Y is forced to 0 so rooms sit on the floor plane whatever the point's height.
-            Vector3 new_location = new Vector3(_x_el, 0f, _z_el);
+            Vector3 new_location = new Vector3(xcoord, 0f, zcoord);
 
             // Example: with direction 1 at z = 40 the point gets bottomEnd instead of a random
             // room, which closes off the grid edge.
             if (openingDirection == 1)
             {
                 // need bottom door
-                if (_z_el >= 40f)
+                if (zcoord >= 40f)
                 {
                     Instantiate(templates.bottomEnd, new_location, templates.bottomEnd.transform.rotation);
                 }
@@ -67,7 +67,7 @@ public class RoomSpawner : MonoBehaviour
             else if (openingDirection == 2)
             {
                 // need top door
-                if (_z_el <= -40f)
+                if (zcoord <= -40f)
                 {
                     Instantiate(templates.topEnd, new_location, templates.topEnd.transform.rotation);
                 }
@@ -80,7 +80,7 @@ public class RoomSpawner : MonoBehaviour
             else if (openingDirection == 3)
             {
                 // need left door
-                if (_x_el >= 40f)
+                if (xcoord >= 40f)
                 {
                     Instantiate(templates.leftEnd, new_location, templates.leftEnd.transform.rotation);
                 }
@@ -93,7 +93,7 @@ public class RoomSpawner : MonoBehaviour
             else if (openingDirection == 4)
             {
                 // need right door
-                if (_x_el <= -40f)
+                if (xcoord <= -40f)
                 {
                     Instantiate(templates.rightEnd, new_location, templates.rightEnd.transform.rotation);
                 }
@@ -115,9 +115,9 @@ public class RoomSpawner : MonoBehaviour
             // never spawned before, but adjacent to already spawned one
             if (!(other.GetComponent<RoomSpawner>().spawned) && !spawned)
             {
-                float _x_el = gameObject.transform.position.x;
-                float _z_el = gameObject.transform.position.z;
-                Vector3 new_location = new Vector3(_x_el, 0f, _z_el);
+                float xcoord = gameObject.transform.position.x;
+                float zcoord = gameObject.transform.position.z;
+                Vector3 new_location = new Vector3(xcoord, 0f, zcoord);
                 Instantiate(templates.closedRoom, new_location, Quaternion.identity);
                 Destroy(gameObject);
             }

@@ -96,12 +96,11 @@ public class RoomTemplates : MonoBehaviour
 
     public void placeClosedRoomExterior(int columnNum, int rowNum)
     {
-        // Example: column 2, row 6 gives x -20, z 20; they are swapped below, giving position (20,
-        // 0, -20).
-        float _x_el = (columnNum - 4) * 10;
-        float _z_el = (rowNum - 4) * 10; 
+        // Example: column 2, row 6 gives position (20, 0, -20).
+        float zcoord = (columnNum - 4) * 10;
+        float xcoord = (rowNum - 4) * 10; 
 
-        Vector3 new_location = new Vector3(_z_el, 0f, _x_el);
+        Vector3 new_location = new Vector3(xcoord, 0f, zcoord);
         Instantiate(closedRoom, new_location, Quaternion.identity);
     }
 
