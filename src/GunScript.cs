@@ -5,7 +5,7 @@ public class GunScript : MonoBehaviour
     public Rigidbody bullet;
     public float bulletSpeed = 25;
     private float fireTimer;
-    private float resetNum;
+    private float fireTimerInit;
     public GameObject aimGuides;
     private PlayerController controller;
     public bool isAiming;
@@ -13,7 +13,7 @@ public class GunScript : MonoBehaviour
     void Start()
     {
         fireTimer = 0;
-        resetNum = 0.8f;
+        fireTimerInit = 0.8f;
         controller = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
     }
 
@@ -49,7 +49,7 @@ public class GunScript : MonoBehaviour
             if (Input.GetKey(KeyCode.Mouse0) && canFire())
             {
                 Fire();
-                fireTimer = resetNum;
+                fireTimer = fireTimerInit;
             }
         }
     }
