@@ -32,7 +32,6 @@ public class AddRoom : MonoBehaviour
             templates.realRooms.Add(this.gameObject);
         }
 
-        GameObject closedRoomObject = templates.closedRoom;
         this.gameObject.transform.parent = templates.segmentFolder.transform;
         templates.resetSpawnedTimer();
         this.addToSegmentsList();

@@ -25,7 +25,7 @@ public class ControlOpacity : MonoBehaviour
     {
         if (GameStages.levelNum < 2)
         {
-        Icolor.a = (float)(DistRadius - functions.playerDistanceFromCenter()) / DistRadius;
+        Icolor.a = (DistRadius - functions.playerDistanceFromCenter()) / DistRadius;
         controlsImage.color = Icolor;
         } 
 
